@@ -16,9 +16,9 @@ public class Ball : MonoBehaviour {
 	
 	}
 
-	public void fallDown(GameControl gameContorl, Vector3 target)
+	public void fallDown(GameControl gameControl, Vector3 target)
 	{
-		m_gameControl = gameContorl;
+		m_gameControl = gameControl;
 		m_start = transform.position;
 		m_target = target;
 		StartCoroutine(animate());
