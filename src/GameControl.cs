@@ -80,7 +80,7 @@ public class GameControl : MonoBehaviour {
 		{
 			for (int row = 0; row < m_row; ++row)
 			{
-				GameObject temp = Instantiate(m_frame) as GameObject; 
+				GameObject temp = Instantiate(m_frame); 
 				m_frameSize = temp.GetComponent<Collider>().bounds.size;
 				temp.transform.position = new Vector3(
 					m_frameStart.position.x + col * m_frameSize.x,
@@ -109,11 +109,11 @@ public class GameControl : MonoBehaviour {
 		GameObject temp;
 		if (m_type == Frame.Fill_Type.FILL_BLACK)
 		{
-			temp = Instantiate(m_black) as GameObject;
+			temp = Instantiate(m_black);
 		}
 		else
 		{
-			temp = Instantiate(m_white) as GameObject;
+			temp = Instantiate(m_white);
 		}
 		temp.transform.position = new Vector3(
 			m_frameStart.position.x + x * m_frameSize.x,
